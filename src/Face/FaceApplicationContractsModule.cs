@@ -1,0 +1,3 @@
+namespace Zalvotia.Ics.Face;
+
+public class FaceApplicationContractsModule : AbpModule;

@@ -1,0 +1,3 @@
+namespace Zalvotia.Ics.MessageNumber;
+
+public class MessageNumberDomainSharedModule : AbpModule;

@@ -1,0 +1,3 @@
+namespace Zalvotia.Ics.TowerCrane.Localization;
+
+public class TowerCraneResource;
