@@ -117,7 +117,6 @@ namespace Volo.Abp.AutoMapper
         {
             var maps = provider.GetRequiredService<IOptions<AbpAutoMapperOptions>>().Value.Maps;
             var configuration = new MapperConfiguration(expression => expression.AddMaps(maps.Select(map => map.Assembly)));
-            // Invalid maps stop the first mapping.
             if (maps.Any(map => map.Validate))
             {
                 configuration.AssertConfigurationIsValid();
