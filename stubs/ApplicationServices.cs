@@ -32,9 +32,11 @@ public abstract class ReadOnlyAppService<TEntity, TEntityDto, TKey, TGetListInpu
 
     public virtual async Task<TEntityDto> GetAsync(TKey id)
     {
-        AbpAuthorizationException.Check(GetPolicyName);
+        await CheckGetPolicyAsync();
         return await MapToGetOutputDtoAsync(await repository.GetAsync(id));
     }
+
+    protected Task CheckGetPolicyAsync() => Task.Run(() => AbpAuthorizationException.Check(GetPolicyName));
 
     public virtual async Task<PagedResultDto<TEntityDto>> GetListAsync(TGetListInput input)
     {

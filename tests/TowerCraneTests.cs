@@ -45,5 +45,7 @@ public class TowerCraneTests
         Assert.Equal(55, (await records.GetCurrendAsync("TC-1")).ForearmLength);
         await Get<IDistributedCache<TowerCraneRecord>>().SetAsync("TC-1", new() { ForearmLength = 3 });
         Assert.Equal(3, (await records.GetCurrendAsync("TC-1")).ForearmLength);
+        Thread.CurrentPrincipal = null;
+        await Assert.ThrowsAsync<AbpAuthorizationException>(() => records.GetCurrendAsync("TC-1"));
     }
 }

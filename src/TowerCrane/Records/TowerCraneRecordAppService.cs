@@ -45,6 +45,7 @@ namespace Zalvotia.Ics.TowerCrane.Records
 
         public async Task<TowerCraneRecordDto> GetCurrendAsync(string deviceNo)
         {
+            await CheckGetPolicyAsync();
             using (CurrentTenant.Change(null))
             {
                 var record = await _cache.GetAsync(deviceNo);
