@@ -3,7 +3,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using Zalvotia.Ics.MessageNumber;
 using Zalvotia.Ics.TowerCrane.Clients;
-using Zalvotia.Ics.TowerCrane.Records;
 using Zalvotia.Ics.TowerCrane.Records.Dtos;
 using Volo.Abp.Application.Dtos;
 using Volo.Abp.Application.Services;

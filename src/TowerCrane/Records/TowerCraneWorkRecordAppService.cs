@@ -1,4 +1,3 @@
-using Zalvotia.Ics.TowerCrane;
 using System;
 
 
