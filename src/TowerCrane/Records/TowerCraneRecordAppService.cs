@@ -35,7 +35,7 @@ namespace Zalvotia.Ics.TowerCrane.Records
             return (await base
                 .CreateFilteredQueryAsync(input))
                 .Where(x => deviceNoArr.Contains(x.DeviceNo))
-                .WhereIf(input.OnlyAlarm, x => x.Status == 1)
+                .WhereIf(input.OnlyAlarm, x => x.Status == TowerCraneRecordStatus.RecordStatus)
                 .WhereIf(input.AlarmReason >= 0, x => (int)x.AlarmReason == input.AlarmReason)
                 .WhereIf(input.Status > 0, x => (int)x.Status == input.Status)
                 .WhereIf(input.StartTime.HasValue, x => x.RecordTime >= input.StartTime)
