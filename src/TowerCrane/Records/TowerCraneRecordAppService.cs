@@ -36,8 +36,8 @@ namespace Zalvotia.Ics.TowerCrane.Records
                 .CreateFilteredQueryAsync(input))
                 .Where(x => deviceNoArr.Contains(x.DeviceNo))
                 .WhereIf(input.OnlyAlarm, x => x.Status == TowerCraneRecordStatus.RecordStatus)
-                .WhereIf(input.AlarmReason >= 0, x => (int)x.AlarmReason == input.AlarmReason)
-                .WhereIf(input.Status > 0, x => (int)x.Status == input.Status)
+                .WhereIf(input.AlarmReason >= 0, x => x.AlarmReason == input.AlarmReason)
+                .WhereIf(input.Status > 0, x => x.Status == input.Status)
                 .WhereIf(input.StartTime.HasValue, x => x.RecordTime >= input.StartTime)
                 .WhereIf(input.EndTime.HasValue, x => x.RecordTime < input.EndTime);
         }
@@ -75,7 +75,7 @@ namespace Zalvotia.Ics.TowerCrane.Records
             entity.ProblemReason = input.ProblemReason;
             entity.TreatmentMethod = input.TreatmentMethod;
             entity.ProcessingResults = input.ProcessingResults;
-            entity = (await _repository.UpdateAsync(entity));
+            entity = await _repository.UpdateAsync(entity);
             return await MapToGetOutputDtoAsync(entity);
         }
     }
