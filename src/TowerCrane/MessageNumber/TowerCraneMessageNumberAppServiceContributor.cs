@@ -39,12 +39,12 @@ public class TowerCraneMessageNumberAppServiceContributor : IMessageNumberAppSer
         info.Key = "TowerCrane";
         info.Name = L["Menu:TowerCrane"];
 
-        var queryT = await _repository.GetQueryableAsync();
+        var recordQuery = await _repository.GetQueryableAsync();
 
 
         // Counts records on any registered device whose status is RecordStatus and that are still
         // open; records from unregistered devices never add to the badge.
-        info.Count = await _repository.AsyncExecuter.CountAsync(queryT.Where(x => deviceNoArr.Contains(x.DeviceNo) && x.Status == TowerCraneRecordStatus.RecordStatus && !x.IsClosed));
+        info.Count = await _repository.AsyncExecuter.CountAsync(recordQuery.Where(x => deviceNoArr.Contains(x.DeviceNo) && x.Status == TowerCraneRecordStatus.RecordStatus && !x.IsClosed));
         return info;
     }
 }
