@@ -42,6 +42,6 @@ public class TowerCraneWorkRecordAppService : ReadOnlyAppService<TowerCraneWorkR
 
         // Records are kept only when their device number belongs to the selected unit; if that
         // unit has no devices the list is empty, not unfiltered.
-        return (await base.CreateFilteredQueryAsync(input)).Where(x =>  deviceNoArr.Contains(x.DeviceNo));
+        return (await base.CreateFilteredQueryAsync(input)).Where(x => deviceNoArr.Contains(x.DeviceNo));
     }
 }
