@@ -36,7 +36,11 @@ public abstract class ReadOnlyAppService<TEntity, TEntityDto, TKey, TGetListInpu
         return await MapToGetOutputDtoAsync(await repository.GetAsync(id));
     }
 
-    protected Task CheckGetPolicyAsync() => Task.Run(() => AbpAuthorizationException.Check(GetPolicyName));
+    protected Task CheckGetPolicyAsync()
+    {
+        AbpAuthorizationException.Check(GetPolicyName);
+        return Task.CompletedTask;
+    }
 
     public virtual async Task<PagedResultDto<TEntityDto>> GetListAsync(TGetListInput input)
     {
